@@ -328,6 +328,7 @@ namespace LinePrinter
 		private void FormMain_Load(object sender, System.EventArgs e)
 		{
 			Config.Load();
+			timer1.Interval = Config.timer;
 
 			ringSharedMemory.Create("NetLinePrinterSharedMemory", 10, 1000);
 
@@ -368,7 +369,7 @@ namespace LinePrinter
                 if (bDateStartFlag == false)
 				{
 					nSaveDay = alarm.t.wDay;
-					buf = String.Format("\n\r{0:0000}-{1:00}-{2:00}", 
+					buf = String.Format("\n\r{0:0000}-{1:00}-{2:00}\n\r", 
 					alarm.t.wYear,
 					alarm.t.wMonth,
 					alarm.t.wDay);
@@ -379,7 +380,7 @@ namespace LinePrinter
 					if (nSaveDay != alarm.t.wDay)
 					{
 						nSaveDay = alarm.t.wDay;
-						buf = String.Format("\n\r{0:0000}-{1:00}-{2:00}", 
+						buf = String.Format("\n\r{0:0000}-{1:00}-{2:00}\n\r", 
 							alarm.t.wYear,
 							alarm.t.wMonth,
 							alarm.t.wDay);
@@ -509,6 +510,7 @@ namespace LinePrinter
 			dlg.StartPosition = FormStartPosition.CenterParent;
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
+				timer1.Interval = Config.timer;
 				UpdateDisplayAll();
 			}
 		}
