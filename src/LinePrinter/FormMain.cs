@@ -307,6 +307,7 @@ namespace LinePrinter
 					System.Windows.Forms.Application.AddMessageFilter(new MessageFilter());
 
 					System.Windows.Forms.Application.Run(new FormMain());
+					GC.KeepAlive(mutexOneInstance);
 				}
 				else
 				{
@@ -427,6 +428,9 @@ namespace LinePrinter
 			bool bPrint;
 			bPrint = false;
 			AutoLibLocal.ALARM_FILE_STRUCT alarmOne = (AutoLibLocal.ALARM_FILE_STRUCT) obj;
+			// the day state goes back if the print fails, so that the retry prints the date again
+			bool bOldDateStartFlag = bDateStartFlag;
+			int nOldDay = nSaveDay;
 			string buf;
 			if(Config.space_type == 0)//Default 
 			{
@@ -464,6 +468,11 @@ namespace LinePrinter
 			if(nResult == 1)
 			{			
 				arrayAlarm.RemoveAt(0);
+			}
+			else
+			{
+				bDateStartFlag = bOldDateStartFlag;
+				nSaveDay = nOldDay;
 			}
 		}
 

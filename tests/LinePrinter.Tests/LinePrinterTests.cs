@@ -164,14 +164,22 @@ namespace LinePrinter.Tests
 		[Fact]
 		public void AlarmsWaitWhileThePortCantBeWrittenThenPrintInOrder()
 		{
-			Directory.CreateDirectory("LPT1");	// a port that can't be opened
-			FormMain form = ShowMain(ThreeAlarms(1, 2, 1));
-			Pump(delegate { return Text(form, "labelRemain").EndsWith(": 3"); });
-			Assert.Equal("Remain alarm count to print : 3", Text(form, "labelRemain"));
-			Directory.Delete("LPT1");
-			Pump(delegate { return Text(form, "labelRemain").EndsWith(": 0"); });
-			form.Close();
-			Assert.Equal("2026-12-10 " + L1 + NL + "2026-12-10 " + L2 + NL + "2026-12-11 " + L3 + NL, File.ReadAllText("LPT1"));
+			// the date on every line, then only when the day changes: the failed attempts lose no date
+			string[] sExpected = { "2026-12-10 " + L1 + NL + "2026-12-10 " + L2 + NL + "2026-12-11 " + L3 + NL,
+				NL + "2026-12-10" + NL + L1 + NL + L2 + NL + NL + "2026-12-11" + NL + L3 + NL };
+			for (int nDayType = 1; nDayType <= 2; nDayType++)
+			{
+				Settings(String.Format("day_type={0}\n", nDayType));
+				Directory.CreateDirectory("LPT1");	// a port that can't be opened
+				FormMain form = ShowMain(ThreeAlarms(1, 2, 1));
+				Pump(delegate { return Text(form, "labelRemain").EndsWith(": 3"); });
+				Assert.Equal("Remain alarm count to print : 3", Text(form, "labelRemain"));
+				Directory.Delete("LPT1");
+				Pump(delegate { return Text(form, "labelRemain").EndsWith(": 0"); });
+				form.Close();
+				Assert.Equal(sExpected[nDayType - 1], File.ReadAllText("LPT1"));
+				File.Delete("LPT1");
+			}
 		}
 
 		[Fact]
