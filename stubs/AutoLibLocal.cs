@@ -89,7 +89,7 @@ namespace AutoLibLocal
 		LinePrinter
 	}
 
-	// The supervisor's heartbeat table: a small file a program under the temp folder
+	// The supervisor's heartbeat table: a small file for each program under the temp folder
 	// that holds the last value and time that the program set.
 	public class WatchDogInfo
 	{
